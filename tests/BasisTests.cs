@@ -1,0 +1,58 @@
+using System;
+using System.IO;
+using QGisSetup;
+using Xunit;
+
+namespace QGisSetup.Tests
+{
+    public class BasisTests
+    {
+        [Fact]
+        public void DeleteDirEmptiesFolderAndKeepsIt()
+        {
+            string dir = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(Path.Combine(dir, "images"));
+            File.WriteAllText(Path.Combine(dir, "metadata.txt"), "name=MyPlugin");
+            File.WriteAllText(Path.Combine(dir, "images", "icon.png"), "png");
+            try
+            {
+                Assert.True(Basis.deleteDir(dir));
+                Assert.True(Directory.Exists(dir));
+                Assert.Empty(Directory.GetFileSystemEntries(dir));
+            }
+            finally
+            {
+                Directory.Delete(dir, true);
+            }
+            Assert.False(Basis.deleteDir(dir));
+        }
+
+        [Fact]
+        public void PathPartsSplitWindowsPaths()
+        {
+            string file = "C:\\Users\\anna\\plugins\\MyPlugin\\metadata.TXT";
+            Assert.Equal("metadata.TXT", Basis.getFilename(file));
+            Assert.Equal("txt", Basis.getFilenameExt(file));
+            Assert.Equal("C:\\Users\\anna\\plugins\\MyPlugin", Basis.getPath(file));
+            Assert.Equal("MyPlugin", Basis.getLastPath("C:\\Users\\anna\\plugins\\MyPlugin\\"));
+            Assert.Equal("C:\\", Basis.getLastPath("C:\\"));
+            Assert.Equal("C:\\Users\\anna\\plugins\\MyPlugin\\metadata.py", Basis.changeFilenameExt(file, "py"));
+
+            string path, name, ext;
+            Basis.splitFilename("D:\\q\\f.tar.gz", out path, out name, out ext);
+            Assert.Equal(new[] { "D:\\q\\", "f.tar", ".gz" }, new[] { path, name, ext });
+            Basis.splitFilename("D:\\q\\f.tar.gz", out path, out name);
+            Assert.Equal(new[] { "D:\\q\\", "f.tar.gz" }, new[] { path, name });
+        }
+
+        [Fact]
+        public void DateIsToday()
+        {
+            DateTime today = DateTime.Now;
+            Assert.Equal(today.ToString("dd.MM.yyyy", System.Globalization.CultureInfo.InvariantCulture), Basis.NowDate());
+            Assert.Equal(today.Day, Basis.NowDay());
+            Assert.Equal(today.Month, Basis.NowMonth());
+            Assert.Equal(today.Year, Basis.NowYear());
+        }
+    }
+}
