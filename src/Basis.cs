@@ -231,7 +231,7 @@ namespace QGisSetup
         }
         /// <summary>
         /// Walks the lines, counting each as its length plus 2 for "\r\n". For example, with
-        /// "ab\r\ncd", the offsets run 0 and then 4, and rowindex 3 gives 2. A negative rowindex
+        /// "ab\r\ncd", the offsets run 0 and then 4, and rowindex 3 gives 1. A negative rowindex
         /// gives 0.
         /// </summary>
         public static int getLinenr(int rowindex, string text)
@@ -240,7 +240,7 @@ namespace QGisSetup
             string[] delimiters = { "\r\n" };
             string[] tokens = text.Split(delimiters, StringSplitOptions.None);
             int nRowIndex = 0;
-            for (int zaehler = 0; zaehler < tokens.Length - 1; zaehler++)
+            for (int zaehler = 0; zaehler < tokens.Length; zaehler++)
             {
                 string sLine = tokens[zaehler];
                 if (rowindex < nRowIndex)

@@ -46,6 +46,19 @@ namespace QGisSetup.Tests
         }
 
         [Fact]
+        public void TextLinesSplitOnCrLf()
+        {
+            string text = "eins\r\nzwei\r\ndrei";
+            Assert.Equal("zwei", Basis.getLine(2, text));
+            Assert.Equal("Fehler in Modul getLine", Basis.getLine(4, text));
+            Assert.Equal(3, Basis.getLines(text).Length);
+            Assert.Equal(1, Basis.getLinenr(0, text));
+            Assert.Equal(2, Basis.getLinenr(6, text));
+            Assert.Equal(3, Basis.getLinenr(13, text));
+            Assert.Equal(0, Basis.getLinenr(-1, text));
+        }
+
+        [Fact]
         public void DateIsToday()
         {
             DateTime today = DateTime.Now;
