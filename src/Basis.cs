@@ -84,8 +84,8 @@ namespace QGisSetup
         /// </summary>
         public static bool CheckClassnamen(string classname)
         {
-            // An empty name returns false. The loop never sets nErg to false, so the result
-            // depends only on the first character, which must be 'A' to 'Z'.
+            // An empty name returns false. Every character must be A-Z, a-z, 0-9 or '_', and the
+            // first must be 'A' to 'Z'.
             if (classname.Length == 0)
                 return false;
             int by;
@@ -95,13 +95,14 @@ namespace QGisSetup
             {
                 by = (int)i;
                 if ((by >= 'A' && by < '[') ||
-                  (by >= 'a' && by < 'z') ||
+                  (by >= 'a' && by < '{') ||
                   (by >= '0' && by < ':') ||
                   by == '_')
                 {
 
-                    nErg = true;
                 }
+                else
+                    nErg = false;
             }
             by = (int)ch[0];
             if (by < 'A' || by > 'Z')
@@ -115,8 +116,8 @@ namespace QGisSetup
         /// </summary>
         public static bool CheckPythonnamen(string classname)
         {
-            // An empty name returns false. The result depends only on the first character, which
-            // must fall in the letter ranges tested below.
+            // An empty name returns false. Every character must be A-Z, a-z, 0-9 or '_', and the
+            // first must fall in the letter ranges tested below.
             if (classname.Length == 0)
                 return false;
             int by;
@@ -126,16 +127,17 @@ namespace QGisSetup
             {
                 by = (int)i;
                 if ((by >= 'A' && by < '[') ||
-                  (by >= 'a' && by < 'z') ||
+                  (by >= 'a' && by < '{') ||
                   (by >= '0' && by < ':') ||
                   by == '_')
                 {
 
-                    nErg = true;
                 }
+                else
+                    nErg = false;
             }
             by = (int)ch[0];
-            if ((by >= 'A' && by < '[') || (by >= 'a' && by < 'z'))
+            if ((by >= 'A' && by < '[') || (by >= 'a' && by < '{'))
             {
 
             }

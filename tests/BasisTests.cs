@@ -46,6 +46,24 @@ namespace QGisSetup.Tests
         }
 
         [Fact]
+        public void NameChecksRefuseBadCharacters()
+        {
+            Assert.True(Basis.CheckClassnamen("Quiz_Tool2"));
+            Assert.False(Basis.CheckClassnamen("My Plugin"));
+            Assert.False(Basis.CheckClassnamen("myPlugin"));
+            Assert.False(Basis.CheckClassnamen(""));
+
+            Assert.True(Basis.CheckPythonnamen("zoom_tool2"));
+            Assert.False(Basis.CheckPythonnamen("map-tool"));
+            Assert.False(Basis.CheckPythonnamen("2tool"));
+            Assert.False(Basis.CheckPythonnamen(""));
+
+            Assert.True(Basis.CheckDateinamen("metadata.txt"));
+            Assert.False(Basis.CheckDateinamen("a?b.txt"));
+            Assert.False(Basis.CheckDateinamen(""));
+        }
+
+        [Fact]
         public void TextLinesSplitOnCrLf()
         {
             string text = "eins\r\nzwei\r\ndrei";
