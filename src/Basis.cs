@@ -410,8 +410,9 @@ namespace QGisSetup
         public static string NowDate()
         {
             // Formats as dd.MM.yyyy, for example "05.03.2021". Day, month and year come from
-            // separate DateTime.Now reads.
-            return DateTime.Now.Day.ToString("00") + "." + DateTime.Now.Month.ToString("00") + "." + DateTime.Now.Year.ToString();
+            // one DateTime.Now read.
+            DateTime now = DateTime.Now;
+            return now.Day.ToString("00") + "." + now.Month.ToString("00") + "." + now.Year.ToString();
         }
 
         #region registry handling
@@ -439,6 +440,7 @@ namespace QGisSetup
                 {
                     sString = regKey.GetValue(KeyName).ToString();
                 }
+                regKey.Close();
                 return sString;
             }
            
@@ -475,6 +477,7 @@ namespace QGisSetup
                     // back negative. A non-numeric text throws and is reported, returning 0.
                     nLong = (long)Convert.ToUInt64(sString);
                 }
+                regKey.Close();
                 return nLong;
             }
             catch (Exception e)
@@ -507,6 +510,7 @@ namespace QGisSetup
                     // Non-numeric or out-of-range text throws, is shown, and returns 0.
                     nLong = Convert.ToInt32(sString);
                 }
+                regKey.Close();
                 return nLong;
             }
             catch (Exception e)
@@ -542,6 +546,7 @@ namespace QGisSetup
                     // as an error and returns 0.
                     dReturn = Convert.ToUInt64(sString);
                 }
+                regKey.Close();
                 return dReturn;
             }
             catch (Exception e)
@@ -574,6 +579,7 @@ namespace QGisSetup
                 // Parsed with the current culture, matching how WriteRegDouble stores the value.
                 dReturn = Convert.ToDouble(sString);
             }
+            regKey.Close();
             return dReturn;
             }
             catch (Exception e)
@@ -598,6 +604,7 @@ namespace QGisSetup
                 }
 
                 regKey.SetValue(KeyName, Value, RegistryValueKind.String);
+                regKey.Close();
                 return true;
             }
             catch (Exception e)
@@ -619,9 +626,10 @@ namespace QGisSetup
                 {
                     return false;
                 }
-                // A DWord holds 32 bits. A larger value makes SetValue throw, which is shown and
-                // returns false.
-                regKey.SetValue(KeyName, Value, RegistryValueKind.DWord);
+                // Stored as a QWord. A value above long.MaxValue makes SetValue throw, which is
+                // shown and returns false.
+                regKey.SetValue(KeyName, Value, RegistryValueKind.QWord);
+                regKey.Close();
                 return true;
             }
             catch (Exception e)
@@ -644,6 +652,7 @@ namespace QGisSetup
                     return false;
                 }
                 regKey.SetValue(KeyName, Value, RegistryValueKind.DWord);
+                regKey.Close();
                 return true;
             }
             catch (Exception e)
@@ -669,6 +678,7 @@ namespace QGisSetup
                 // Stored as text in the current culture's number format, for example "1,5" under a
                 // German culture.
                 regKey.SetValue(KeyName, Value.ToString(), RegistryValueKind.String);
+                regKey.Close();
                 return true;
             }
             catch (Exception e)
@@ -697,6 +707,7 @@ namespace QGisSetup
                     nBool = 0;
                 else
                     nBool = (int)regKey.GetValue(KeyName);
+                regKey.Close();
                 // Only 1 counts as true. 0, a missing value or any other number gives false.
                 return nBool == 1;
             }
@@ -725,6 +736,7 @@ namespace QGisSetup
                     regKey.SetValue(KeyName, 1, RegistryValueKind.DWord);
                 else
                     regKey.SetValue(KeyName, 0, RegistryValueKind.DWord);
+                regKey.Close();
 
                 return true;
 
