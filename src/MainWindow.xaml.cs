@@ -162,6 +162,7 @@ namespace QGisSetup
                 {
                     File.Copy(_sourcepath + "images" + "\\" + fi.Name, targetPath + "images" + "\\" + fi.Name);
                 }
+                Basis.WriteRegString(C_REG_ADR_IGM, "PythonPath", _pluginpath.Replace('\\','/'));
 
                 Close();
             }
@@ -185,9 +186,10 @@ namespace QGisSetup
         {
             if (bStart)
                 return;
-            // Only the target path follows the edited user name. _pluginpath and the registry
-            // value keep what was computed at load time.
-            _targetPath = "C:\\Users\\" + tUsername.Text + "\\AppData\\Roaming\\QGIS\\QGIS3\\profiles\\default\\python\\plugins\\" + tPluginName.Text;
+            // The plugin path follows the edited user name. bnOk_Click writes it to the registry
+            // once the files are copied.
+            _pluginpath = "C:\\Users\\" + tUsername.Text + "\\AppData\\Roaming\\QGIS\\QGIS3\\profiles\\default\\python\\plugins\\";
+            _targetPath = _pluginpath + tPluginName.Text;
             tTargetPath.Text = _targetPath;
         }
     }
