@@ -215,7 +215,6 @@ namespace QGisSetup
         /// </summary>
         public static string getLine(int row, string text)
         {
-            StringBuilder sb = new StringBuilder();
             string[] delimiters = { "\r\n" };
             string[] tokens = text.Split(delimiters, StringSplitOptions.None);
 
@@ -227,7 +226,6 @@ namespace QGisSetup
         }
         public static string[] getLines(string text)
         {
-            StringBuilder sb = new StringBuilder();
             string[] delimiters = { "\r\n" };
             return text.Split(delimiters, StringSplitOptions.None);
         }
@@ -238,13 +236,11 @@ namespace QGisSetup
         /// </summary>
         public static int getLinenr(int rowindex, string text)
         {
-            StringBuilder sb = new StringBuilder();
             string[] delimiters = { "\r\n" };
             string[] tokens = text.Split(delimiters, StringSplitOptions.None);
             int nRowIndex = 0;
             for (int zaehler = 0; zaehler < tokens.Length; zaehler++)
             {
-                string sLine = tokens[zaehler];
                 if (rowindex < nRowIndex)
                     return zaehler;
                 nRowIndex += tokens[zaehler].Length + 2;
