@@ -93,7 +93,7 @@ namespace QGisSetup
             char[] ch = classname.ToCharArray();
             foreach (char i in ch)
             {
-                by = (int)i;
+                by = i;
                 if ((by >= 'A' && by < '[') ||
                   (by >= 'a' && by < '{') ||
                   (by >= '0' && by < ':') ||
@@ -104,7 +104,7 @@ namespace QGisSetup
                 else
                     nErg = false;
             }
-            by = (int)ch[0];
+            by = ch[0];
             if (by < 'A' || by > 'Z')
             {
                 nErg = false;
@@ -125,7 +125,7 @@ namespace QGisSetup
             char[] ch = classname.ToCharArray();
             foreach (char i in ch)
             {
-                by = (int)i;
+                by = i;
                 if ((by >= 'A' && by < '[') ||
                   (by >= 'a' && by < '{') ||
                   (by >= '0' && by < ':') ||
@@ -136,7 +136,7 @@ namespace QGisSetup
                 else
                     nErg = false;
             }
-            by = (int)ch[0];
+            by = ch[0];
             if ((by >= 'A' && by < '[') || (by >= 'a' && by < '{'))
             {
 
@@ -159,44 +159,35 @@ namespace QGisSetup
             bool nErg = true;
             for (int i = 0; i < filename.Length; i++)
             {
-                string ch = filename.Substring(i, 1); ;
+                string ch = filename.Substring(i, 1);
                 switch (ch)
                 {
                     case "\\":
                         nErg = false;
-                        ;
                         break;
                     case "/":
                         nErg = false;
-                        ;
                         break;
                     case ":":
                         nErg = false;
-                        ;
                         break;
                     case "?":
                         nErg = false;
-                        ;
                         break;
                     case "*":
                         nErg = false;
-                        ;
                         break;
                     case "\"":
                         nErg = false;
-                        ;
                         break;
                     case "<":
                         nErg = false;
-                        ;
                         break;
                     case ">":
                         nErg = false;
-                        ;
                         break;
                     case "|":
                         nErg = false;
-                        ;
                         break;
 
                 }
