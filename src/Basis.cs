@@ -479,7 +479,7 @@ namespace QGisSetup
         /// </summary>
         public static int ReadRegInt(string root, string KeyName)
         {
-            int nLong = 0;
+            int nInt = 0;
             string sString;
             try
             {
@@ -490,15 +490,15 @@ namespace QGisSetup
                 }
 
                 if (regKey.GetValue(KeyName) == null)
-                    nLong = 0;
+                    nInt = 0;
                 else
                 {
                     sString = regKey.GetValue(KeyName).ToString();
                     // Non-numeric or out-of-range text throws, is shown, and returns 0.
-                    nLong = Convert.ToInt32(sString);
+                    nInt = Convert.ToInt32(sString);
                 }
                 regKey.Close();
-                return nLong;
+                return nInt;
             }
             catch (Exception e)
             {
@@ -513,7 +513,7 @@ namespace QGisSetup
         public static ulong ReadRegULong(string root, string KeyName)
         {
             string sString;
-            ulong dReturn = 0;
+            ulong nULong = 0;
             try
             {
 
@@ -525,16 +525,16 @@ namespace QGisSetup
                 }
 
                 if (regKey.GetValue(KeyName) == null)
-                    dReturn = 0;
+                    nULong = 0;
                 else
                 {
                     sString = regKey.GetValue(KeyName).ToString();
                     // A missing key or value gives 0. Text that is not an unsigned number is shown
                     // as an error and returns 0.
-                    dReturn = Convert.ToUInt64(sString);
+                    nULong = Convert.ToUInt64(sString);
                 }
                 regKey.Close();
-                return dReturn;
+                return nULong;
             }
             catch (Exception e)
             {
